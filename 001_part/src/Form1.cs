@@ -12,7 +12,7 @@ namespace memory_client
         [Serializable]
         public class WindSpeedData
         {
-            public string[,] values;
+            public string[,] spd_values;
         }
 
         [Serializable]
@@ -36,11 +36,11 @@ namespace memory_client
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
-                if (typeName == typeof(WindSpeedData).FullName)
+                if (typeName == "share_memory_test.Form1+WindSpeedData")
                 {
                     return typeof(WindSpeedData);
                 }
-                if (typeName == typeof(WeatherDataInfo).FullName)
+                if (typeName == "share_memory_test.Form1+WeatherDataInfo")
                 {
                     return typeof(WeatherDataInfo);
                 }
@@ -58,10 +58,10 @@ namespace memory_client
         {
 
             WindSpeedData wsd = this.ReadObjectFromMMF("windSpeedData") as WindSpeedData;
-            Console.WriteLine("wsd:" + wsd.values[0,1]);
+            Console.WriteLine("wsd:" + wsd.spd_values[0,1]);
 
             WeatherDataInfo wdi = new WeatherDataInfo();
-            wdi = this.ReadObjectFromMMF("") as WeatherDataInfo;
+            wdi = this.ReadObjectFromMMF("windSpeedInfo") as WeatherDataInfo;
 
             Console.WriteLine("wdi_file:"+ wdi.fileName.GetType()+ "// " + wdi.fileName[0]);
             Console.WriteLine("wdi_timeLayerNum:" + wdi.timeLayerNum.GetType() + "// " + wdi.timeLayerNum);
@@ -77,7 +77,7 @@ namespace memory_client
         public object ReadObjectFromMMF(string name)
         {
             Console.WriteLine(name);
-            using (var mmf = MemoryMappedFile.OpenExisting(name, MemoryMappedFileRights.ReadWrite))
+            using (var mmf = MemoryMappedFile.OpenExisting("Global\\" + name, MemoryMappedFileRights.ReadWrite))
             {
                 using (var accessor = mmf.CreateViewAccessor())
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.MemoryMappedFiles;
 using System.Runtime.Serialization;
@@ -49,6 +50,8 @@ namespace share_memory_test
         }
 
         protected MemoryMappedFile mmf;
+        List<MemoryMappedFile> mmfList = new List<MemoryMappedFile>();
+        Mutex mutex;
 
         MemoryMappedViewAccessor mmfWriter;
         MemoryMappedViewAccessor mmfReader;
@@ -57,10 +60,10 @@ namespace share_memory_test
         {
             InitializeComponent();
             //read csv files, to u and v vectors
-            string allRead = File.ReadAllText(@"E:\TELNEDOR\GFS\NC\gfs_above_msl-u.csv");
+            string allRead = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Properties.Settings.Default.GfsCsvFolder, "gfs_above_msl-u.csv"));
             string[,] u_array = Change_array(allRead);
             Console.WriteLine(u_array[0, 1]);
-            allRead = File.ReadAllText(@"E:\TELNEDOR\GFS\NC\gfs_above_msl-v.csv");
+            allRead = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Properties.Settings.Default.GfsCsvFolder, "gfs_above_msl-v.csv"));
             string[,] v_array = Change_array(allRead);
             Console.WriteLine(v_array.GetLength(0));
             Console.WriteLine(v_array.GetLength(1));
@@ -184,11 +187,10 @@ namespace share_memory_test
         public void WriteObjectToMMF(string mmfFile, Object objectData, string name)
         {
             bool createdNew;
-            Mutex mutex = null;
             MutexSecurity m_security = new MutexSecurity();
             MemoryMappedFileSecurity security = new MemoryMappedFileSecurity();
             m_security.AddAccessRule(new MutexAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), MutexRights.Modify | MutexRights.Synchronize, AccessControlType.Allow));
-            security.AddAccessRule(new AccessRule<MemoryMappedFileRights>("everyone", MemoryMappedFileRights.FullControl, AccessControlType.Allow));
+            security.AddAccessRule(new AccessRule<MemoryMappedFileRights>("Everyone", MemoryMappedFileRights.FullControl, AccessControlType.Allow));
             mutex = new Mutex(false, "Global\\MyMutex", out createdNew, m_security);
             if (!createdNew)
                 System.Console.WriteLine("There has been an error creating the mutex");
@@ -197,6 +199,7 @@ namespace share_memory_test
             byte[] byteArray = ObjectToByteArray(objectData);
             mmf = MemoryMappedFile.CreateOrOpen(name, byteArray.Length,
                       MemoryMappedFileAccess.ReadWrite, MemoryMappedFileOptions.DelayAllocatePages, security, HandleInheritability.Inheritable);
+            mmfList.Add(mmf);
             using (mmfWriter = mmf.CreateViewAccessor())
             {
                 System.Console.WriteLine(name);

@@ -12,5 +12,14 @@ namespace share_memory_test.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("NC")]
+        public string GfsCsvFolder {
+            get {
+                return ((string)(this["GfsCsvFolder"]));
+            }
+        }
     }
 }
