@@ -60,10 +60,11 @@ namespace share_memory_test
         {
             InitializeComponent();
             //read csv files, to u and v vectors
-            string allRead = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Properties.Settings.Default.GfsCsvFolder, "gfs_above_msl-u.csv"));
+            string csvFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Properties.Settings.Default.GfsCsvFolder);
+            string allRead = File.ReadAllText(Path.Combine(csvFolder, "gfs_above_msl-u.csv"));
             string[,] u_array = Change_array(allRead);
             Console.WriteLine(u_array[0, 1]);
-            allRead = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Properties.Settings.Default.GfsCsvFolder, "gfs_above_msl-v.csv"));
+            allRead = File.ReadAllText(Path.Combine(csvFolder, "gfs_above_msl-v.csv"));
             string[,] v_array = Change_array(allRead);
             Console.WriteLine(v_array.GetLength(0));
             Console.WriteLine(v_array.GetLength(1));
