@@ -70,34 +70,34 @@ namespace share_memory_test
             Console.WriteLine(v_array.GetLength(1));
 
             double pi = Math.Acos(-1);
-            //math spped of 2D vector
+            //math speed of 2D vector
             string[,] wind_speed = math_speed(u_array, v_array);
-            WindSpeedData w2 = new WindSpeedData();
-            w2.spd_values = wind_speed;
+            WindSpeedData ws_data = new WindSpeedData();
+            ws_data.spd_values = wind_speed;
 
             //math direction of 2D vector
             string[,] wind_dir = math_direction(u_array, v_array, pi);
-            WindDirectionData w3 = new WindDirectionData();
-            w3.dir_values = wind_dir;
+            WindDirectionData wd_data = new WindDirectionData();
+            wd_data.dir_values = wind_dir;
 
 
-            WeatherDataInfo w4 = new WeatherDataInfo();
-            w4.fileName = System.Text.Encoding.UTF8.GetBytes("direction");
-            w4.timeLayerNum = 3;
-            w4.latitudeNum = 361;
-            w4.longitudeNum = 720;
-            w4.startTime = 0;
-            w4.intervalTime = 3;
-            w4.reserved = 0;
-            w4.geoInfo[0] = 0;
-            w4.geoInfo[1] = 0.5d;
-            w4.geoInfo[2] = 90;
-            w4.geoInfo[3] = 0.5d;
+            WeatherDataInfo wdi_data = new WeatherDataInfo();
+            wdi_data.fileName = System.Text.Encoding.UTF8.GetBytes("direction");
+            wdi_data.timeLayerNum = 3;
+            wdi_data.latitudeNum = 361;
+            wdi_data.longitudeNum = 720;
+            wdi_data.startTime = 0;
+            wdi_data.intervalTime = 3;
+            wdi_data.reserved = 0;
+            wdi_data.geoInfo[0] = 0;
+            wdi_data.geoInfo[1] = 0.5d;
+            wdi_data.geoInfo[2] = 90;
+            wdi_data.geoInfo[3] = 0.5d;
 
-            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windSpeedData.MMF", w2, "Global\\windSpeedData");
-            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windDirectionData.MMF", w3, "Global\\windDirectionData");
-            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windSpeedInfo.MMF", w4, "Global\\windSpeedInfo");
-            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windDirectionInfo.MMF", w4, "Global\\windDirectionInfo");
+            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windSpeedData.MMF", ws_data, "Global\\windSpeedData");
+            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windDirectionData.MMF", wd_data, "Global\\windDirectionData");
+            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windSpeedInfo.MMF", wdi_data, "Global\\windSpeedInfo");
+            WriteObjectToMMF("E:\\TELNEDOR\\GFS\\windDirectionInfo.MMF", wdi_data, "Global\\windDirectionInfo");
 
         }
 
@@ -129,24 +129,24 @@ namespace share_memory_test
             return speed_data;
         }
         /* math_direction */
-        public string[,] math_direction(string[,] u_data, string[,] v_data, double pie)
+        public string[,] math_direction(string[,] u_data, string[,] v_data, double pi)
         {
-            string[,] speed_data = new string[u_data.GetLength(0), u_data.GetLength(1)];
+            string[,] direction_data = new string[u_data.GetLength(0), u_data.GetLength(1)];
             for (int i = 0; i < u_data.GetLength(0); i++)
             {
                 for (int j = 0; j < u_data.GetLength(1); j++)
                 {
                     if (!(u_data[i, j].Equals("nan")))
                     {
-                        double product = 180 + (180 / pie) * (Math.Atan2(Double.Parse(u_data[i, j]), Double.Parse(v_data[i, j])));
-                        speed_data[i, j] = product.ToString();
+                        double direction = 180 + (180 / pi) * (Math.Atan2(Double.Parse(u_data[i, j]), Double.Parse(v_data[i, j])));
+                        direction_data[i, j] = direction.ToString();
                     }
                     else if (u_data[i, j].Equals("nan"))
-                    { speed_data[i, j] = "nan"; }
+                    { direction_data[i, j] = "nan"; }
                 }
 
             }
-            return speed_data;
+            return direction_data;
         }
         public string[,] Change_array(string read_text)
         {
@@ -156,24 +156,24 @@ namespace share_memory_test
             int N = read_split.Length;
             int M = read_split[0].Split(new char[] { ',' }).Length;
 
-            string[,] u_data = new string[N, M];
+            string[,] data = new string[N, M];
             for (int i = 0; i < N; i++)
             {
-                string[] sortList = read_split[i].Split(new char[] { ',' });
+                string[] cells = read_split[i].Split(new char[] { ',' });
 
                 for (int j = 0; j < M; j++)
                 {
-                    if (!sortList[j].ToLower().Contains("nan"))
+                    if (!cells[j].ToLower().Contains("nan"))
                     {
-                        float val = float.Parse(sortList[j]);
-                        u_data[i, j] = val.ToString();
+                        float val = float.Parse(cells[j]);
+                        data[i, j] = val.ToString();
                     }
-                    else { u_data[i, j] = sortList[j]; }
+                    else { data[i, j] = cells[j]; }
 
                 }
 
             }
-            return u_data;
+            return data;
         }
 
         private void Button2_Click(object sender, EventArgs e)
