@@ -60,8 +60,7 @@ namespace memory_client
             WindSpeedData wsd = this.ReadObjectFromMMF("windSpeedData") as WindSpeedData;
             Console.WriteLine("wsd:" + wsd.spd_values[0,1]);
 
-            WeatherDataInfo wdi = new WeatherDataInfo();
-            wdi = this.ReadObjectFromMMF("windSpeedInfo") as WeatherDataInfo;
+            WeatherDataInfo wdi = this.ReadObjectFromMMF("windSpeedInfo") as WeatherDataInfo;
 
             Console.WriteLine("wdi_file:"+ wdi.fileName.GetType()+ "// " + wdi.fileName[0]);
             Console.WriteLine("wdi_timeLayerNum:" + wdi.timeLayerNum.GetType() + "// " + wdi.timeLayerNum);

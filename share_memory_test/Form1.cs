@@ -69,14 +69,13 @@ namespace share_memory_test
             Console.WriteLine(v_array.GetLength(0));
             Console.WriteLine(v_array.GetLength(1));
 
-            double pi = Math.Acos(-1);
             //math speed of 2D vector
             string[,] wind_speed = math_speed(u_array, v_array);
             WindSpeedData ws_data = new WindSpeedData();
             ws_data.spd_values = wind_speed;
 
             //math direction of 2D vector
-            string[,] wind_dir = math_direction(u_array, v_array, pi);
+            string[,] wind_dir = math_direction(u_array, v_array, Math.PI);
             WindDirectionData wd_data = new WindDirectionData();
             wd_data.dir_values = wind_dir;
 
@@ -215,8 +214,7 @@ namespace share_memory_test
             BinaryFormatter bin = new BinaryFormatter();
             MemoryStream ms = new MemoryStream();
             bin.Serialize(ms, inputObject);
-            byte[] bytes = ms.ToArray();
-            return bytes;
+            return ms.ToArray();
         }
         public Object ReadObjectFromMMF(string name)
         {
@@ -237,8 +235,7 @@ namespace share_memory_test
             BinaryFormatter bin = new BinaryFormatter();
             bin.Binder = new WeatherDataBinder();
             MemoryStream ms = new MemoryStream(buffer);
-            Object obj = bin.Deserialize(ms);
-            return obj;
+            return bin.Deserialize(ms);
         }
         private void Button3_Click(object sender, EventArgs e)
         {
